@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class Loading : MonoBehaviour
+{
+
+
+	// Use this for initialization
+	void Start ()
+	{
+        GameObject.Find("Main Camera").GetComponent<Service>().CallUIType();
+        // Waits 3 seconds after CallUIType; any UITpyeAppear other than 1 opens New Scene1.
+        Invoke("LoadScene",3f);
+	}
+    void LoadScene()
+    {
+        if (GlobalValue.UITpyeAppear == 1)
+        {
+            SceneManager.LoadScene("New Scene");
+
+        }
+        else
+        {
+            SceneManager.LoadScene("New Scene1");
+        }
+
+    }
+}
