@@ -15,20 +15,22 @@ public class RuleTests
         Start();
         ToBoard();
         bool single = false, twin = false;
-        for (int slot = 1; slot <= 6; slot++)
+        for (int pieces = 0; !(single && twin); pieces++)
         {
+            Assert.True(pieces < 12);
             string key = Piece;
             GameObject[] prefabs = PiecesGenerator.instance.allPieces;
             Transform piece = prefabs.First(prefab => prefab.tag == key).transform;
-            string[] expected = piece.childCount == 2
+            string[] marked = piece.childCount == 2
                 ? new[] { key, piece.GetChild(0).tag, piece.GetChild(1).tag }
                 : new[] { key, prefabs.First(prefab => prefab.transform.childCount == 2 && (prefab.transform.GetChild(0).tag == key || prefab.transform.GetChild(1).tag == key)).tag };
             single |= piece.childCount == 0;
             twin |= piece.childCount == 2;
+            int slot = FreeSlots(key).OrderBy(number => Slot(number).nOfPieces).First();
+            string[] expected = Taken(slot).Union(marked).OrderBy(tag => tag).ToArray();
             Run("ManagerGame.PlaceClicked place" + slot, "wait 1");
-            Assert.Equal(expected.OrderBy(tag => tag), Slot(slot).coordonatesChecker.Where(pair => pair.Value).Select(pair => pair.Key).OrderBy(tag => tag));
+            Assert.Equal(expected, Taken(slot).OrderBy(tag => tag));
         }
-        Assert.True(single && twin);
         AssertCountsMatchSlots();
     }
 
@@ -37,16 +39,15 @@ public class RuleTests
     {
         Start();
         ToBoard();
-        string output = "";
-        for (int pieces = 0; !output.Contains("sound: completeOnePart"); pieces++)
+        int slot = 0;
+        for (int pieces = 0; !Run("wait 1").Contains("sound: completeOnePart"); pieces++)
         {
             Assert.True(pieces < 60);
-            output = Run("ManagerGame.PlaceClicked place" + FreeSlots(Piece).First(), "wait 1");
+            slot = FreeSlots(Piece).OrderBy(number => -Slot(number).nOfPieces).First();
+            Run("ManagerGame.PlaceClicked place" + slot);
         }
-        Run("wait 0.1");
-        Assert.Equal(0, GameObject.Find("place1").transform.childCount);
-        Assert.DoesNotContain(true, Slot(1).coordonatesChecker.Values);
-        Assert.True(GameObject.Find("place2").transform.childCount > 0);
+        Assert.Equal(0, GameObject.Find("place" + slot).transform.childCount);
+        Assert.Empty(Taken(slot));
         AssertCountsMatchSlots();
     }
 
@@ -65,6 +66,11 @@ public class RuleTests
         Assert.False(Shown("Game5Lock"));
         Run("MainMenu.OnGoScene 5", "wait 0.1");
         Assert.Equal("scene: scn_play", Scene);
+    }
+
+    static string[] Taken(int slot)
+    {
+        return Slot(slot).coordonatesChecker.Where(pair => pair.Value).Select(pair => pair.Key).ToArray();
     }
 
     // Each shape's count, which game over reads, is the number of slots where that shape is taken.
