@@ -126,12 +126,12 @@ public class ManagerGame : MonoBehaviour
                 GetwatchVideoBtn1.SetActive(false);
             }
         }
-        // Setting timer to the current time delays the game-over panel below until a later step.
+        // The out-of-moves panel stays for outOfMovesTime before the game-over panel below replaces it.
         // islock makes sure that panel is shown only once per scene.
         if (gameOver && timer < Time.time)
         {
             outOfMoves.SetActive(true);
-            timer = Time.time;
+            timer = Time.time + outOfMovesTime;
             gameOver = false;
         }
         else if (outOfMoves.gameObject.activeSelf && timer < Time.time && !levelCompleted.activeSelf && islock == true)

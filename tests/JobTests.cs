@@ -152,6 +152,9 @@ public class JobTests
     public void OutOfMovesShowsForASecondThenTheGameOverMenu()
     {
         Start();
+        // A target far enough that the level is not complete first.
+        PlayerPrefs.SetInt("currentLevel", 1);
+        PlayerPrefs.SetInt("levelScoreCompleted", 500);
         Run("android VideoAppear 1");
         ToBoard();
         for (int pieces = 0; FreeSlots(Piece).Count > 0; pieces++)
@@ -159,7 +162,8 @@ public class JobTests
             Assert.True(pieces < 200);
             Assert.False(Shown("outOfMoves"));
             int slot = FreeSlots(Piece).OrderBy(number => Slot(number).nOfPieces).First();
-            Run("ManagerGame.PlaceClicked place" + slot, "wait 1");
+            // Each piece is placed after its own game-over check, a second after it appears.
+            Run("wait 1", "ManagerGame.PlaceClicked place" + slot, "wait 0.6");
         }
         for (int frames = 0; !Shown("outOfMoves"); frames++)
         {
