@@ -19,6 +19,8 @@ public static class Scenes
         new Vector2(-40, -90), new Vector2(40, -30), new Vector2(-40, -30), new Vector2(40, -90),
         new Vector2(0, 90), new Vector2(-40, 0), new Vector2(0, -90), new Vector2(40, 0),
     };
+    // The two singles that each double (tags 8 to 11) covers, as indexes into tags.
+    static readonly int[][] halves = { new[] { 0, 1 }, new[] { 3, 6 }, new[] { 4, 7 }, new[] { 2, 5 } };
 
     public static void Build(string name)
     {
@@ -111,9 +113,7 @@ public static class Scenes
             }
             else
             {
-                int first = i == 8 ? 0 : i == 9 ? 3 : i == 10 ? 4 : 2;
-                int second = i == 8 ? 1 : i == 9 ? 6 : i == 10 ? 7 : 5;
-                foreach (int half in new[] { first, second })
+                foreach (int half in halves[i - 8])
                 {
                     GameObject child = Make(tags[half], piece.transform, true);
                     child.tag = tags[half];

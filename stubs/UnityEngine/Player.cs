@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -51,7 +52,7 @@ namespace UnityEngine
             {
                 if (gameObject.activeInHierarchy)
                 {
-                    behaviours.AddRange(gameObject.components.FindAll(component => component is MonoBehaviour).ConvertAll(component => (MonoBehaviour)component));
+                    behaviours.AddRange(gameObject.components.OfType<MonoBehaviour>());
                 }
             }
             foreach (MonoBehaviour behaviour in behaviours)
