@@ -461,8 +461,8 @@ public class ManagerGame : MonoBehaviour
     {
         // Calls show_Inter_Ad on the current Android activity through JNI. This only works in an
         // Android player.
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = up.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject activity = up.GetStatic<AndroidJavaObject>("currentActivity");
         activity.Call("show_Inter_Ad");
     }
 

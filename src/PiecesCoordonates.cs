@@ -180,7 +180,9 @@ public class PiecesCoordonates : MonoBehaviour {
                 // stable during this loop.
                 Destroy(transform.GetChild(i).gameObject);
             }
-            // Resetting both counters lets the slot be filled again.
+            // Detaching the cleared pieces now keeps a later fixed step of this frame from counting
+            // them again; resetting both counters then lets the slot be filled again.
+            transform.DetachChildren();
             nAttachedPieces = 0;
             nOfPieces = 0;
             PlayerPrefs.Save();

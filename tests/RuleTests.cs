@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -48,6 +49,17 @@ public class RuleTests
         }
         Assert.Equal(0, GameObject.Find("place" + slot).transform.childCount);
         Assert.Empty(Taken(slot));
+        AssertCountsMatchSlots();
+
+        // A frame slower than the fixed rate runs two fixed steps before the cleared pieces go.
+        PiecesCoordonates full = Enumerable.Range(1, 6).Select(Slot).First(place => place.transform.childCount > 0);
+        full.nOfPieces = 8;
+        MethodInfo fixedStep = typeof(PiecesCoordonates).GetMethod("FixedUpdate", BindingFlags.Instance | BindingFlags.NonPublic);
+        fixedStep.Invoke(full, null);
+        fixedStep.Invoke(full, null);
+        Run("wait 0.02");
+        Assert.Equal(0, full.nAttachedPieces);
+        Assert.Equal(0, full.nOfPieces);
         AssertCountsMatchSlots();
     }
 

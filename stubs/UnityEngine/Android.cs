@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         // What the activity answers, by method name; set by the host program.
         public static Dictionary<string, int> answers = new Dictionary<string, int>();
@@ -31,6 +31,11 @@ namespace UnityEngine
             Call(methodName, args);
             answers.TryGetValue(methodName, out int answer);
             return (T)(object)answer;
+        }
+
+        // Releases the JNI reference; the stand-in holds none.
+        public void Dispose()
+        {
         }
     }
 

@@ -148,6 +148,14 @@ namespace UnityEngine
             this.parent = parent;
             parent?.children.Add(this);
         }
+
+        public void DetachChildren()
+        {
+            foreach (Transform child in children.ToArray())
+            {
+                child.SetParent(null);
+            }
+        }
     }
 
     public class RectTransform : Transform
