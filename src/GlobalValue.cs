@@ -3,7 +3,7 @@
 /// </summary>
 public static class GlobalValue
 {
-    public static int UITpyeAppear;
+    public static int UITypeAppear;
     public static int CommentAppear;
     public static int VideoAppear;
     public static int[] TheRecordNumber;

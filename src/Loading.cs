@@ -8,12 +8,12 @@ public class Loading : MonoBehaviour
 	void Start ()
 	{
         GameObject.Find("Main Camera").GetComponent<Service>().CallUIType();
-        // Waits 3 seconds after CallUIType; any UITpyeAppear other than 1 opens New Scene1.
+        // Waits 3 seconds after CallUIType; any UITypeAppear other than 1 opens New Scene1.
         Invoke("LoadScene",3f);
 	}
     void LoadScene()
     {
-        if (GlobalValue.UITpyeAppear == 1)
+        if (GlobalValue.UITypeAppear == 1)
         {
             SceneManager.LoadScene("New Scene");
 

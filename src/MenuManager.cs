@@ -124,11 +124,11 @@ public class MenuManager : MonoBehaviour {
         PlayerPrefs.Save();
     }
 
-    public void ChooseCollection(int colecctionNumber)
+    public void ChooseCollection(int collectionNumber)
     {
         Click();
         service.CallVideo(3);
-        PlayerPrefs.SetInt("currentCollection", colecctionNumber);
+        PlayerPrefs.SetInt("currentCollection", collectionNumber);
         PlayerPrefs.Save();
         StartCoroutine(ChangeLevel("menuW"));
     }
@@ -143,7 +143,7 @@ public class MenuManager : MonoBehaviour {
     {
         Click();
         GameObject.Find("Main Camera").GetComponent<Service>().CallUIType();
-        if (GlobalValue.UITpyeAppear == 1)
+        if (GlobalValue.UITypeAppear == 1)
         {
             StartCoroutine(ChangeLevel("New Scene"));
         }

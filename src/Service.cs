@@ -16,7 +16,7 @@ public class Service : MonoBehaviour
 
     public void CallUIType()
     {
-        GlobalValue.UITpyeAppear = Activity().Call<int>("UIType");
+        GlobalValue.UITypeAppear = Activity().Call<int>("UIType");
     }
 
     public void CallCheckAgain()
