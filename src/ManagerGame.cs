@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-#pragma warning disable CS0108 // Member hides inherited member; missing new keyword
-
 /// <summary>
 /// Drives one board session: moves the clicked piece toward its slot, scores and locks slots on a
 /// fit, and shows the level-complete, out-of-moves and game-over panels.

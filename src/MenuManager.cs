@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-#pragma warning disable CS0109 // Member hides inherited member; missing new keyword
-
 /// <summary>
 /// Menu and collections screen: handles scene navigation, the sound toggle and skin selection.
 /// </summary>

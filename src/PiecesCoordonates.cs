@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-#pragma warning disable CS0109 // Member hides inherited member; missing new keyword
-
 /// <summary>
 /// One board slot. It maps each piece tag to its local position and to an occupancy flag, and it
 /// clears the slot once it is full.

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-#pragma warning disable CS0109 // Member hides inherited member; missing new keyword
-
 /// <summary>
 /// Spawns the current piece and picks the next one ahead of time, for the preview.
 /// </summary>
