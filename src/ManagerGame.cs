@@ -91,7 +91,7 @@ public class ManagerGame : MonoBehaviour
         scoreText.text = string.Empty + score;
         // Level progress is score over levelScoreCompleted. With a score of 15 and a target of 20
         // the bar is at 0.75, and it reaches 1 at a score of 20.
-        progressBar.fillAmount = (float)score / (float)levelScoreCompleted;
+        progressBar.fillAmount = (float)score / levelScoreCompleted;
         nextPiece.sprite = spriteNextPiece;
         nextPiece.SetNativeSize();
 
@@ -263,11 +263,10 @@ public class ManagerGame : MonoBehaviour
 
     public void PlaceClicked(string name)
     {
-        GameObject obj = GameObject.Find("currentPiece");
         namePlace = name;
         // The piece's tag is the slot key. It picks both the target position and the occupancy
         // flag in PiecesCoordonates.
-        key = (GameObject.Find("currentPiece").tag).ToString();
+        key = GameObject.Find("currentPiece").tag;
         currentPiece = GameObject.Find("currentPiece");
 
         playSound = true;

@@ -54,7 +54,7 @@ public class PiecesGenerator : MonoBehaviour {
             rand = nextRand;
         }
 
-        clone = Instantiate(allPieces[rand]) as GameObject;
+        clone = Instantiate(allPieces[rand]);
         clone.transform.SetParent(GameObject.Find("pieceCurrent").transform);
 
         // positionsOfPieces is indexed in parallel with allPieces, and that position is also where
