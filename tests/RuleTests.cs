@@ -5,7 +5,7 @@ using Xunit;
 using static Session;
 
 /// <summary>
-/// The rules that the jobs rest on: occupancy, clearing and the counts behind game over, and the
+/// The rules that play rests on: occupancy, clearing and the counts behind game over, and the
 /// lock of game 5.
 /// </summary>
 public class RuleTests

@@ -6,9 +6,9 @@ using Xunit;
 using static Session;
 
 /// <summary>
-/// One test a job of JOBS.md, driven through the example.
+/// One test for each thing a player does, driven through the example.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
     [Fact]
     public void LoadingOpensTheHubInTheLookThatTheUITypePicks()
